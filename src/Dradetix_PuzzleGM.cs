@@ -76,6 +76,7 @@ public class Dradetix_PuzzleGM : MonoBehaviour
         EventManager.OnInputESC += HideEffect;
         EventManager.OnResultBtn_LoadNext += LoadNext;
         EventManager.OnResultBtn_Unlocking += UnlockingPop;
+        EventManager.OnLoadStage += LoadStage;
     }
 
     public virtual void OnDisable()
@@ -87,6 +88,7 @@ public class Dradetix_PuzzleGM : MonoBehaviour
         EventManager.OnInputESC -= HideEffect;
         EventManager.OnResultBtn_LoadNext -= LoadNext;
         EventManager.OnResultBtn_Unlocking -= UnlockingPop;
+        EventManager.OnLoadStage -= LoadStage;
     }
 
     public void UnlockingPop()

@@ -104,4 +104,30 @@ namespace EVVONEX
 	public class BF_Enums
 	{
 	}
+
+	public enum Menu { Depth0_home, Depth1_level, Depth2_stage, Depth3_game }
+
+	/// <summary>
+	/// tbl_Item's itemType; P3_Shop opens the random box result for 21, 22 and 31.
+	/// </summary>
+	public enum ItemType { Hint = 1, Level = 2, ADREMOVE = 3, Life = 4, RandomBox = 21, Pakage = 22 }
+
+	/// <summary>
+	/// tbl_Item's priceType: 1 is bought with cash, 2 with an ad.
+	/// </summary>
+	public enum Currency { ByCash = 1, ByAD = 2 }
+
+	/// <summary>
+	/// One entry of a random box draw: the rolls from probMin to probMax give itemID.
+	/// </summary>
+	public struct probTable
+	{
+		public int probMin;
+		public int probMax;
+		public int itemID;
+	}
+
+	public interface IUserData
+	{
+	}
 }
