@@ -65,8 +65,9 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Writes the solution into the empty cells, leaving out the last `leave` of them.</summary>
-    protected void Solve(int leave = 0)
+    protected string Solve(int leave = 0)
     {
+        string printed = "";
         int[,] solution = BF_Table.Instance.GetTblSudoku(Player.Find("Game").GetComponent<P3_PuzzleGM>()._dataIndex).solution;
         for (int y = 9; y >= 1; y--)
             for (int x = 9; x >= 1; x--)
@@ -74,7 +75,8 @@ public abstract class GameTest : IDisposable
                 {
                     if (leave-- > 0)
                         continue;
-                    Do("call Game/Board/Cell_" + x + "_" + y + " CellSelected\nclick Game/Num" + solution[x - 1, y - 1]);
+                    printed += Do("call Game/Board/Cell_" + x + "_" + y + " CellSelected\nclick Game/Num" + solution[x - 1, y - 1]);
                 }
+        return printed;
     }
 }
