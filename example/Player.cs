@@ -65,8 +65,12 @@ public static class Player
                 if (words.Length > 1)
                     Show(Target(words[1]), words[1]);
                 else
+                {
                     foreach (GameObject root in Engine.Roots)
                         Show(root, root.name);
+                    foreach (string label in GUI.labels)
+                        Console.WriteLine("GUI  \"" + label + "\"");
+                }
                 break;
             case "quit":
                 Application.Quit();

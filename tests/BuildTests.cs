@@ -57,8 +57,10 @@ public class BuildTests : GameTest
         Assert.Equal(5, Data._hintsNum);
         Assert.Equal("5", Text("Game/Hints"));
 
+        Do("click Home/Play");
         ItemManager.ItemUse(14);
         Assert.False(Data._levelInfo[3].islock);
+        Assert.False(Active("Level/Level4/Lock"));
 
         ItemManager.ItemUse(201);
         Assert.Contains(Data._hintsNum, new[] { 10, 20 });
