@@ -101,10 +101,9 @@ namespace UnityEngine
 
 	public class TouchScreenKeyboard
 	{
-		public string text;
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type, bool autocorrection, bool multiline, bool secure)
 		{
-			return new TouchScreenKeyboard { text = text };
+			return new TouchScreenKeyboard();
 		}
 	}
 

@@ -50,8 +50,7 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; }
 		public string storeSpecificId { get; }
-		public ProductType type { get; }
-		public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+		public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; }
 	}
 
 	public class ProductMetadata { public string localizedPriceString { get; } = "$0.99"; }
@@ -134,8 +133,8 @@ namespace UnityEngine.Purchasing
 
 namespace UnityEngine.Purchasing.Security
 {
-	public interface IPurchaseReceipt { string productID { get; } }
-	public class GooglePlayReceipt : IPurchaseReceipt { public string productID { get; internal set; } }
+	public interface IPurchaseReceipt { }
+	public class GooglePlayReceipt : IPurchaseReceipt { }
 	public class IAPSecurityException : Exception { }
 
 	public class CrossPlatformValidator
@@ -146,7 +145,7 @@ namespace UnityEngine.Purchasing.Security
 		public IPurchaseReceipt[] Validate(string unityReceipt)
 		{
 			if (unityReceipt == null || !StandInStore._issued.Contains(unityReceipt)) throw new IAPSecurityException();
-			return new IPurchaseReceipt[] { new GooglePlayReceipt { productID = unityReceipt } };
+			return new IPurchaseReceipt[] { new GooglePlayReceipt() };
 		}
 	}
 

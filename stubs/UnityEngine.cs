@@ -306,7 +306,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float time { get { return (float)Engine._time; } }
 	}
 
 	public enum KeyCode { None, Escape }
@@ -327,7 +326,7 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static string identifier { get; set; } = "com.example.sudoku";
+		public static string identifier { get { return "com.example.sudoku"; } }
 		public static void Quit() { Engine.Quit(); }
 	}
 
