@@ -102,7 +102,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void AnOpenNextLevelLeadsToItsFirstStageAndThePastTheLastLevelComingSoon()
+    public void AnOpenNextLevelLeadsToItsFirstStageAndPastTheLastLevelComesComingSoon()
     {
         Do("type Cheat/Level 1\ntype Cheat/Stage 49\nclick Cheat/Unlock");
         Open(1, 50);
