@@ -92,7 +92,7 @@ namespace UnityEngine
 		readonly List<Transform> _children = new List<Transform>();
 
 		public Vector3 position { get; set; }
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform parent { get { return _parent; } }
 		public int childCount { get { return _children.Count; } }
 
 		public void SetParent(Transform p)
@@ -308,7 +308,7 @@ namespace UnityEngine
 		public static float deltaTime;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -316,7 +316,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return Engine._keyUp == key; }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
 
 	public static class Application
