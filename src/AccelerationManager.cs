@@ -35,7 +35,7 @@ public class AccelerationManager : MonoBehaviour {
 		transform.Translate(speed * sensitivity);
 
 		//최대치 제한_parent 
-		Vector3 resultPos = transform.position += speed * sensitivity;
+		Vector3 resultPos = transform.position;
 		// Keeps the object within x ±0.5 and y ±1 world units.
 		resultPos.x = Mathf.Clamp (resultPos.x, -0.5f, 0.5f);
         resultPos.y = Mathf.Clamp (resultPos.y, -1f, 1f);

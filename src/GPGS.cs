@@ -83,6 +83,7 @@ public class GPGS : Singleton<GPGS>
                     Social.ShowAchievementsUI();
                 }
             });
+            return;
         }
 
         Social.ShowAchievementsUI();
@@ -115,6 +116,7 @@ public class GPGS : Singleton<GPGS>
                     Social.ShowLeaderboardUI();
                 }
             });
+            return;
         }
         PlayGamesPlatform.Instance.ShowLeaderboardUI();
     }

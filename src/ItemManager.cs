@@ -82,12 +82,12 @@ public class ItemManager : MonoBehaviour
 
         for (int i = 0; i < _drops; i++)
         {
-            // Entry ranges are built end to end: weights 10 and 20 give 0..10 and 11..30 while
+            // Entry ranges are built end to end: weights 10 and 20 give 0..9 and 10..29 while
             // probSumMax is 30.
             if (i == 0)
             {
                 prob[i].probMin = 0;
-                prob[i].probMax = randomItems[i].prob;
+                prob[i].probMax = randomItems[i].prob - 1;
             }
             else
             {
@@ -102,7 +102,7 @@ public class ItemManager : MonoBehaviour
         for (int j = 0; j < dropnum; j++)
         {
             // Range(0, probSumMax) excludes probSumMax, so with weights 10 and 20 the roll is
-            // 0..29 and the first entry gets 11 of 30 values.
+            // 0..29 and the first entry gets 10 of 30 values.
             int ran = UnityEngine.Random.Range(0, probSumMax);
 
             for (int i = 0; i < _drops; i++)
@@ -134,7 +134,7 @@ public class ItemManager : MonoBehaviour
             if (i == 0)
             {
                 prob[i].probMin = 0;
-                prob[i].probMax = randomItems[i].prob;
+                prob[i].probMax = randomItems[i].prob - 1;
             }
             else
             {

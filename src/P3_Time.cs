@@ -45,7 +45,7 @@ public class P3_Time : MonoBehaviour
         if(BF_DataManager.Instance.playerData._daily_Reward_remain_time > 0)
         {
             // The reward timer counts down by one each tick and stops at 0.
-            BF_DataManager.Instance.playerData._daily_Reward_remain_time--;
+            BF_DataManager.Instance.playerData._daily_Reward_remain_time = Math.Max(0, BF_DataManager.Instance.playerData._daily_Reward_remain_time - 1);
         }
     }
 

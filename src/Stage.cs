@@ -66,8 +66,7 @@ public class Stage : MonoBehaviour
 			_lockBtn.gameObject.SetActive(false);
 			_stageBtn.enabled=true;
 
-			if (_isShowHint == true)
-				_hintImg.transform.gameObject.SetActive(true);
+			_hintImg.transform.gameObject.SetActive(_isShowHint);
 		}
 		else
 		{
@@ -77,8 +76,7 @@ public class Stage : MonoBehaviour
 			// is left unchanged here.
 			_stageBtn.enabled=false;
 
-			if(_isShowHint==true)
-				_hintImg.transform.gameObject.SetActive(true);
+			_hintImg.transform.gameObject.SetActive(_isShowHint);
 		}
     }
 }

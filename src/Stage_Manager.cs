@@ -32,6 +32,7 @@ public class Stage_Manager : MonoBehaviour
                     // entries as there are children.
                     stageScript._stageDataID = Data.stage[i];
                     stageScript._StageNum = i + 1;
+                    stageScript._isShowHint = false;
                 }
 
                 // stageReward needs five entries. Their stg is compared with the zero-based child

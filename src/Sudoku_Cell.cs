@@ -97,8 +97,8 @@ public class Sudoku_Cell : MonoBehaviour
         // num must be 1 to 9, since num - 1 indexes the note array and 0 would throw.
         if (_x == x && _y == y && _editable)
         {
-            // A cell shows either a digit or notes. Clearing the text here leaves _num set, so the
-            // hidden value still counts for matching.
+            // A cell shows either a digit or notes, so a note clears the digit as well.
+            _num = 0;
             ClearText();
             if (_note[num - 1].active)
             {

@@ -134,6 +134,7 @@ public class Sudoku_Cell_sprite : MonoBehaviour
         // num > 0 guards the num - 1 index; num above 9 would still throw.
         if (_x == x && _y == y && _editable && num > 0)
         {
+            _num = 0;
             ClearText();
             if (_note[num - 1].active)
             {

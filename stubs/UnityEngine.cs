@@ -25,6 +25,8 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
+		public static void Destroy(Object obj) { obj._destroyed = true; }
+
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			return Engine.Live().SelectMany(g => g._components).OfType<T>().FirstOrDefault();

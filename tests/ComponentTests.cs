@@ -190,6 +190,9 @@ public class ComponentTests : IDisposable
         EventManager.SetSudoku_ChangeNum(1, 1, 0, 5);
         Assert.Equal("5", cells[1, 1]._text.text);
         Assert.False(cells[1, 1]._note[2].activeSelf);
+        EventManager.SetSudoku_NoteNum(1, 1, 3);
+        EventManager.SetSudoku_ChangeNum(1, 1, 0, 5);
+        Assert.Equal("5", cells[1, 1]._text.text);
         EventManager.SetSudoku_ChangeNum(1, 1, 0, 5);
         Assert.Equal("", cells[1, 1]._text.text);
         EventManager.SetSudoku_ChangeNum(6, 1, 1, 5);

@@ -150,6 +150,10 @@ public class PlayTests : GameTest
         Assert.False(Active("Game/Board/Cell_1_1/Note5"));
         Assert.False(Active("Game/Board/Cell_2_1/Note5"));
         Assert.True(Active("Game/Board/Cell_6_2/Note5"));
+
+        // A note clears the digit, so writing that digit again puts it back.
+        Do("click Game/Note\nclick Game/Num3\nclick Game/Note\nclick Game/Num5");
+        Assert.Equal("5", Cell(1, 1)._text.text);
     }
 
     [Fact]

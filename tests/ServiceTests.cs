@@ -80,7 +80,7 @@ public class ServiceTests : GameTest
         byte[] header = File.ReadAllBytes(png).Take(24).ToArray();
         Assert.Equal(1080, (header[18] << 8) | header[19]);
         Assert.Equal(1920, (header[22] << 8) | header[23]);
-        Assert.Single(printed.Split('\n'), l => l.StartsWith("startActivity: action=android.intent.action.SEND type=image/jpeg")
+        Assert.Single(printed.Split('\n'), l => l.StartsWith("startActivity: action=android.intent.action.SEND type=image/png")
             && l.Contains("extra.STREAM=file://" + png) && l.Contains("Download: https://play.google.com/store/apps/details?id=com.example.sudoku"));
     }
 

@@ -88,6 +88,15 @@ public class StartTests : GameTest
         Assert.True(Active("Stage/Content/Stage10/Reward"));
         Assert.False(Active("Stage/Content/Stage11/Reward"));
 
+        // A level whose rewards sit at other stages shows only its own marks.
+        StageReward reward = BF_Table.Instance.GetTblLevel(1).stageReward[1];
+        reward.stg = 10;
+        Do("key Escape\nclick Level/Level2");
+        reward.stg = 9;
+        Assert.False(Active("Stage/Content/Stage10/Reward"));
+        Assert.True(Active("Stage/Content/Stage11/Reward"));
+        Do("key Escape\nclick Level/Level1");
+
         Assert.Contains("does not click", Do("click Stage/Content/Stage4"));
         Assert.True(Active("Stage"));
 
