@@ -31,7 +31,6 @@ namespace UnityEngine.Purchasing
 		public void Add(string id, string store) { _ids[store] = id; }
 		public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return _ids.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-		internal string For(string store) { return _ids.TryGetValue(store, out string id) ? id : null; }
 	}
 
 	public class ConfigurationBuilder
@@ -41,7 +40,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs = null)
 		{
-			_products.Add(new Product(new ProductDefinition(id, storeIDs?.For(GooglePlay.Name) ?? id, type)));
+			_products.Add(new Product(new ProductDefinition(id, type)));
 			return this;
 		}
 	}
@@ -49,8 +48,7 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; }
-		public string storeSpecificId { get; }
-		public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; }
+		public ProductDefinition(string id, ProductType type) { this.id = id; }
 	}
 
 	public class ProductMetadata { public string localizedPriceString { get; } = "$0.99"; }

@@ -45,7 +45,7 @@ public class ServiceTests : GameTest
         Assert.Equal(5, Data._hintsNum);
         Assert.Equal("5", Text("Game/Hints"));
 
-        Product forged = new Product(new ProductDefinition(IAP_manager.kProductIDConsumable_13, "sudoku_vip_hint_15", ProductType.Consumable), "forged");
+        Product forged = new Product(new ProductDefinition(IAP_manager.kProductIDConsumable_13, ProductType.Consumable), "forged");
         Player.Find("App").GetComponent<IAP_manager>().ProcessPurchase(new PurchaseEventArgs(forged));
         Assert.Equal(5, Data._hintsNum);
     }
