@@ -37,7 +37,7 @@ public class Hint_manager : MonoBehaviour
 
 	void ClearQuit()
 	{
-		Singleton<ObjectPool>.Instance.PushToPool(poolItemName, this.gameObject);
+		ObjectPool.Instance.PushToPool(poolItemName, this.gameObject);
 	}
 
 	public void Add()

@@ -35,7 +35,7 @@ public class Stage : MonoBehaviour
 	void LoadStage()
 	{
 		// _selectStage is zero-based while _StageNum is one-based, so stage 3 stores 2.
-		BF_Singleton<BF_DataManager>.Instance.playerData._selectStage = _StageNum - 1;
+		BF_DataManager.Instance.playerData._selectStage = _StageNum - 1;
 		EventManager.SetLoadStage(_stageDataID);
 
 		Dradetix_Popup.instance.Hide();

@@ -19,9 +19,9 @@ public class Stage_Manager : MonoBehaviour
 
 		if(isReady)
 		{
-			int level = BF_Singleton<BF_DataManager>.Instance.playerData._selectlevel;
-			tbl_Level Data = BF_Singleton<BF_Table>.Instance.GetTblLevel(level);
-			_title.text = "LEVEL " + BF_Singleton<BF_DataManager>.Instance.playerData._levelInfo[level].LevelID.ToString();
+			int level = BF_DataManager.Instance.playerData._selectlevel;
+			tbl_Level Data = BF_Table.Instance.GetTblLevel(level);
+			_title.text = "LEVEL " + BF_DataManager.Instance.playerData._levelInfo[level].LevelID.ToString();
             for (int i = 0; i < _content.transform.childCount; i++)
             {
                 stages[i] = _content.transform.GetChild(i);

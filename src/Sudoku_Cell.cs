@@ -48,7 +48,7 @@ public class Sudoku_Cell : MonoBehaviour
     private void Load(int index) {
         // Always loads table 1, whatever index is passed. The puzzle array is zero-based, so _x
         // and _y have to be 1 to 9.
-        _num = BF_Singleton<EVVONEX.BF_Table>.Instance.GetTblSudoku(1).puzzle[_x - 1, _y - 1];
+        _num = EVVONEX.BF_Table.Instance.GetTblSudoku(1).puzzle[_x - 1, _y - 1];
 
         if (_num == 0)
         {

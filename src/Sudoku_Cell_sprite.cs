@@ -59,7 +59,7 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     }
 
     private void Load(int index) {
-        _num = BF_Singleton<EVVONEX.BF_Table>.Instance.GetTblSudoku(index).puzzle[_x - 1, _y - 1];
+        _num = EVVONEX.BF_Table.Instance.GetTblSudoku(index).puzzle[_x - 1, _y - 1];
 
         if (_num == 0)
         {

@@ -35,13 +35,13 @@ public class TwoWayManager : MonoBehaviour
     }
     void ClearQuit()
     {
-        Singleton<ObjectPool>.Instance.PushToPool(poolItemName, gameObject, null);
+        ObjectPool.Instance.PushToPool(poolItemName, gameObject, null);
     }
 
 	public IEnumerator Clear(float time)
 	{
 		yield return new WaitForSeconds(time);
-        Singleton<ObjectPool>.Instance.PushToPool(poolItemName, gameObject, null);
+        ObjectPool.Instance.PushToPool(poolItemName, gameObject, null);
     }
 
 	public void DrawLine(Vector3 start, Vector3 end)

@@ -38,7 +38,7 @@ public class flyingText : MonoBehaviour
 		{	
 			// The timer is cleared before pushing so the next reuse starts from zero.
 			SetTimer();
-			Singleton<ObjectPool>.Instance.PushToPool(
+			ObjectPool.Instance.PushToPool(
 				poolItemName, this.gameObject);
 		}
 	}
