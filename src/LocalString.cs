@@ -22,12 +22,12 @@ public class LocalString : MonoBehaviour
 
         // Subscribes even when the tables aren't ready, so a later language change still fills the
         // labels.
-        EventManager.OnChangeLanguage += new EventManager.ChangeLanguage(Refresh);
+        EventManager.OnChangeLanguage += Refresh;
     }
 
 	void OnDisable() 
 	{
-        EventManager.OnChangeLanguage -= new EventManager.ChangeLanguage(Refresh);
+        EventManager.OnChangeLanguage -= Refresh;
     }
 
 

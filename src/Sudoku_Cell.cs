@@ -34,15 +34,15 @@ public class Sudoku_Cell : MonoBehaviour
     private void OnEnable() {
         // Each cell hears every board event and filters by its own coordinates; unsubscribing in
         // OnDisable stops disabled cells from reacting.
-        EventManager.OnSudoku_Selected += new EventManager.Sudoku_Selected(ColorChaange);
-        EventManager.OnSudoku_WriteNum += new EventManager.Sudoku_WriteNum(WriteNum);
-        EventManager.OnSudoku_NoteNum += new EventManager.Sudoku_NoteNum(NoteNum);
+        EventManager.OnSudoku_Selected += ColorChaange;
+        EventManager.OnSudoku_WriteNum += WriteNum;
+        EventManager.OnSudoku_NoteNum += NoteNum;
     }
 
     private void OnDisable() {
-        EventManager.OnSudoku_Selected -= new EventManager.Sudoku_Selected(ColorChaange);
-        EventManager.OnSudoku_WriteNum -= new EventManager.Sudoku_WriteNum(WriteNum);
-        EventManager.OnSudoku_NoteNum -= new EventManager.Sudoku_NoteNum(NoteNum);
+        EventManager.OnSudoku_Selected -= ColorChaange;
+        EventManager.OnSudoku_WriteNum -= WriteNum;
+        EventManager.OnSudoku_NoteNum -= NoteNum;
     }
 
     private void Load(int index) {

@@ -41,21 +41,21 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     /// Load is subscribed as well, so each new puzzle reloads every active cell.
     /// </summary>
     private void OnEnable() {
-        EventManager.OnSudoku_Selected += new EventManager.Sudoku_Selected(ColorChange);
-        EventManager.OnSudoku_WriteNum += new EventManager.Sudoku_WriteNum(WriteNum);
-        EventManager.OnSudoku_NoteNum += new EventManager.Sudoku_NoteNum(NoteNum);
+        EventManager.OnSudoku_Selected += ColorChange;
+        EventManager.OnSudoku_WriteNum += WriteNum;
+        EventManager.OnSudoku_NoteNum += NoteNum;
 
-        EventManager.OnPutSudokuData += new EventManager.PutSudokuData(Load);
-        EventManager.OnSudoku_Pause += new EventManager.Sudoku_Pause(Pause);
+        EventManager.OnPutSudokuData += Load;
+        EventManager.OnSudoku_Pause += Pause;
     }
 
     private void OnDisable() {
-        EventManager.OnSudoku_Selected -= new EventManager.Sudoku_Selected(ColorChange);
-        EventManager.OnSudoku_WriteNum -= new EventManager.Sudoku_WriteNum(WriteNum);
-        EventManager.OnSudoku_NoteNum -= new EventManager.Sudoku_NoteNum(NoteNum);
+        EventManager.OnSudoku_Selected -= ColorChange;
+        EventManager.OnSudoku_WriteNum -= WriteNum;
+        EventManager.OnSudoku_NoteNum -= NoteNum;
 
-        EventManager.OnPutSudokuData -= new EventManager.PutSudokuData(Load);
-        EventManager.OnSudoku_Pause -= new EventManager.Sudoku_Pause(Pause);
+        EventManager.OnPutSudokuData -= Load;
+        EventManager.OnSudoku_Pause -= Pause;
     }
 
     private void Load(int index) {

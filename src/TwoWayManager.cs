@@ -16,15 +16,15 @@ public class TwoWayManager : MonoBehaviour
     {
         // Subscribing here and unsubscribing in OnDisable keeps a pooled instance listening only
         // while it is active.
-        EventManager.OnClearStage += new EventManager.ClearStage(ClearSucess);
-        EventManager.OnQuitStage += new EventManager.QuitStage(ClearQuit);
+        EventManager.OnClearStage += ClearSucess;
+        EventManager.OnQuitStage += ClearQuit;
     }
     
 
     void OnDisable()
     {
-        EventManager.OnClearStage -= new EventManager.ClearStage(ClearSucess);
-        EventManager.OnQuitStage -= new EventManager.QuitStage(ClearQuit);
+        EventManager.OnClearStage -= ClearSucess;
+        EventManager.OnQuitStage -= ClearQuit;
     }
 
     void ClearSucess()
