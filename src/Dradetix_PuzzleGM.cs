@@ -302,8 +302,7 @@ public class Dradetix_PuzzleGM : MonoBehaviour
             Dradetix_Popup.instance.Show(_commingSoonPop);
         }
 
-        var idx = BF_Table.Instance.GetTblLevel(level).stage[stage];
-        return idx;
+        return BF_Table.Instance.GetTblLevel(level).stage[stage];
     }
 
     public virtual void Win()
@@ -351,9 +350,7 @@ public class Dradetix_PuzzleGM : MonoBehaviour
         // Uses the camera's distance to the z = 0 plane as depth, so screen points map onto that
         // plane.
         Vector3 aScreenPos = new Vector3(pos.x, pos.y, -Camera.main.transform.position.z);
-        Vector3 aWorldPos = Camera.main.ScreenToWorldPoint(aScreenPos);
-
-        return aWorldPos;
+        return Camera.main.ScreenToWorldPoint(aScreenPos);
     }
 
     public virtual void AddTouchListener()

@@ -26,8 +26,8 @@ public class ItemManager : MonoBehaviour
             case ItemType.Hint:
                 // value1 and value2 are ints, so the int Range overload is used and value2 is
                 // excluded; value1 2 and value2 5 give 2, 3 or 4 hints.
-                double hint = Random.RandomRange(BF_Table.Instance.GetTblItem(itemID).value1, BF_Table.Instance.GetTblItem(itemID).value2);
-                BF_DataManager.Instance.playerData._hintsNum += (int)hint;
+                int hint = Random.RandomRange(BF_Table.Instance.GetTblItem(itemID).value1, BF_Table.Instance.GetTblItem(itemID).value2);
+                BF_DataManager.Instance.playerData._hintsNum += hint;
                 EventManager.SetChangedHint();
                 break;
 
@@ -58,8 +58,8 @@ public class ItemManager : MonoBehaviour
                 break;
             case ItemType.Life:
                 // The int Range overload is used here too, so value2 is never rolled.
-                double AddLife = Random.RandomRange(BF_Table.Instance.GetTblItem(itemID).value1, BF_Table.Instance.GetTblItem(itemID).value2);                
-                EventManager.SetSudoku_AddLife((int)AddLife);
+                int AddLife = Random.RandomRange(BF_Table.Instance.GetTblItem(itemID).value1, BF_Table.Instance.GetTblItem(itemID).value2);                
+                EventManager.SetSudoku_AddLife(AddLife);
                 break;
             default:
                 break;
@@ -171,7 +171,6 @@ public class ItemManager : MonoBehaviour
         int probSumMax = 0;      
         RandomItem[] randomItems = BF_Table.Instance.GetTblRandomBox(BF_Table.Instance.GetTblItem(itemID).value1).RandomItem;
         probTable[] prob = new probTable[_drops];
-        ItemType _type = (ItemType)BF_Table.Instance.GetTblRandomBox(BF_Table.Instance.GetTblItem(itemID).value1).itmeType;
 
         for (int i = 0; i < _drops; i++)
         {

@@ -51,8 +51,7 @@ public class P3_Time : MonoBehaviour
 
     void SpendTimeCheck()
     {
-        DateTime _now;
-        _now = UnbiasedTime.Instance.Now();
+        DateTime _now = UnbiasedTime.Instance.Now();
 
         // This is the time spent away since quitting; if the clock went backwards, zero is used
         // instead of a negative value.

@@ -15,9 +15,7 @@ public class Stage_Manager : MonoBehaviour
 	{
 		Transform[] stages = new Transform[_content.transform.childCount];
 			
-		bool isReady = BF_Table.Instance.IsTableComplete();
-
-		if(isReady)
+		if(BF_Table.Instance.IsTableComplete())
 		{
 			int level = BF_DataManager.Instance.playerData._selectlevel;
 			tbl_Level Data = BF_Table.Instance.GetTblLevel(level);

@@ -157,8 +157,7 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     }
 
     public void FadeEffect() {
-        Animator animator = GetComponent<Animator>();
-        animator.SetTrigger("fade");
+        GetComponent<Animator>().SetTrigger("fade");
     }
 
     /// <summary>
@@ -248,7 +247,6 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     /// Any collider entering the cell plays the same fade as FadeEffect.
     /// </summary>
     private void OnTriggerEnter(Collider other) {
-        Animator animator = GetComponent<Animator>();
-        animator.SetTrigger("fade");
+        GetComponent<Animator>().SetTrigger("fade");
     }
 }

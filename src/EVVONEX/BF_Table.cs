@@ -45,7 +45,7 @@ namespace EVVONEX
 		public bool IsTableComplete()
 		{
 			// True once every loader has decremented the counter at least once.
-			return tableCount <= 0 ? true : false;
+			return tableCount <= 0;
 		}
 		
 		//------------------------------------------------------------
@@ -94,12 +94,10 @@ namespace EVVONEX
 		//------------------------------------------------------------
 		private string[] GetStringArray( string szPath )
 		{
-			string[] strLines;
 			string[] Temps =szPath.Split('.');
 			TextAsset data = Resources.Load(Temps[0]) as TextAsset;
 			// Splits on '\n' only; the callers remove the trailing '\r'.
-			strLines = data.text.Split(new char[]{'\n'});
-			return strLines;
+			return data.text.Split(new char[]{'\n'});
 		}
 
 		//------------------------------------------------------------
@@ -130,7 +128,7 @@ namespace EVVONEX
 					{
 						item.language[j] = new Language();
 						// Converts a literal backslash-n in the table into a real newline.
-						item.language[j].str = ((string)strTemps[i++]).ToString().Replace("\\n", "\n");
+						item.language[j].str = strTemps[i++].Replace("\\n", "\n");
 					}
 
 					m_tblStringCommon[item.index] = item;
@@ -418,9 +416,6 @@ namespace EVVONEX
 					item.stage = new int[item.numofStage];
 					for(int j = 0; j < item.numofStage; j++)
 					{
-						int nSudokuID = 0;
-						item.stage[j] = nSudokuID;
-						// This overwrites the zero written just above.
 						item.stage[j] = int.Parse(strTemps[i++]);
 					}
 
