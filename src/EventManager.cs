@@ -72,15 +72,11 @@ public class EventManager : MonoBehaviour
 		if (OnResetStage != null) OnResetStage();
 	}
 
-	/// <summary>
-	/// The delegate and event names differ from SetClickDots; subscribe using the OnClikDots
-	/// spelling.
-	/// </summary>
-	public delegate void ClikDots(Vector3 pos);
-	public static event ClikDots OnClikDots;
+	public delegate void ClickDots(Vector3 pos);
+	public static event ClickDots OnClickDots;
 	public static void SetClickDots(Vector3 pos)
 	{
-		if (OnClikDots != null) OnClikDots(pos);
+		if (OnClickDots != null) OnClickDots(pos);
 	}
 
 	public delegate void EditMode(bool isOn);

@@ -121,7 +121,7 @@ public class ItemManager : MonoBehaviour
     /// Same draw as OpenRandomBox, but it returns an id instead of using it; with several draws
     /// only the last hit is kept, and 0 is returned when nothing is hit.
     /// </summary>
-    public static int GetRandomBoxITemID(int itemID, int dropnum)
+    public static int GetRandomBoxItemID(int itemID, int dropnum)
     {
         int _drops = BF_Table.Instance.GetTblRandomBox(BF_Table.Instance.GetTblItem(itemID).value1).RandomItem.Length;
         int probSumMax = 0;

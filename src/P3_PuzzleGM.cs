@@ -132,7 +132,7 @@ public class P3_PuzzleGM : Dradetix_PuzzleGM
             return;
 
         foreach (Sudoku_Cell_sprite c in _errorCells)
-            c.ResotreColor();
+            c.RestoreColor();
         _errorCells.Clear();
 
         foreach (Sudoku_Cell_sprite c in _cells)

@@ -34,13 +34,13 @@ public class Sudoku_Cell : MonoBehaviour
     private void OnEnable() {
         // Each cell hears every board event and filters by its own coordinates; unsubscribing in
         // OnDisable stops disabled cells from reacting.
-        EventManager.OnSudoku_Selected += ColorChaange;
+        EventManager.OnSudoku_Selected += ColorChange;
         EventManager.OnSudoku_WriteNum += WriteNum;
         EventManager.OnSudoku_NoteNum += NoteNum;
     }
 
     private void OnDisable() {
-        EventManager.OnSudoku_Selected -= ColorChaange;
+        EventManager.OnSudoku_Selected -= ColorChange;
         EventManager.OnSudoku_WriteNum -= WriteNum;
         EventManager.OnSudoku_NoteNum -= NoteNum;
     }
@@ -73,10 +73,10 @@ public class Sudoku_Cell : MonoBehaviour
     /// <summary>
     /// 같은 라인, 블럭은 색상을 바꾸고, 같은 숫자는 다른 색상으로 바꿔줌.
     /// </summary>
-    private void ColorChaange(int x, int y, int bockID, int num) {
+    private void ColorChange(int x, int y, int blockID, int num) {
         // Row, column and block take priority, so a matching digit inside the selected cell's
         // lines is not marked as the same number.
-        if (_x == x || _y == y || _blockID == bockID)
+        if (_x == x || _y == y || _blockID == blockID)
         {
             GetComponent<Image>().material = _Cell_Selected;
         }

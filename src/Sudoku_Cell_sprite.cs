@@ -106,8 +106,8 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     /// <summary>
     /// 같은 라인, 블럭은 색상을 바꾸고, 같은 숫자는 다른 색상으로 바꿔줌.
     /// </summary>
-    private void ColorChange(int x, int y, int bockID, int num) {
-        if (_x == x || _y == y || _blockID == bockID)
+    private void ColorChange(int x, int y, int blockID, int num) {
+        if (_x == x || _y == y || _blockID == blockID)
         {
             GetComponent<SpriteRenderer>().material = _Cell_Near;
         }
@@ -201,7 +201,7 @@ public class Sudoku_Cell_sprite : MonoBehaviour
     /// <summary>
     /// Fixed cells get the Near material back, while editable cells keep their current material.
     /// </summary>
-    public void ResotreColor() {
+    public void RestoreColor() {
         if (_editable)
         {
             _text.color = _editableTextColor;

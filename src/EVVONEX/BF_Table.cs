@@ -260,7 +260,7 @@ namespace EVVONEX
 					int i = 0;
 					item.groupID = int.Parse(strTemps[i++]);
 					item.name = strTemps[i++];
-					item.itmeType = int.Parse(strTemps[i++]);
+					item.itemType = int.Parse(strTemps[i++]);
 					int numofItems = int.Parse(strTemps[i++]);
 					item.RandomItem = new RandomItem[numofItems];
 					for(int j = 0; j < numofItems; j++)

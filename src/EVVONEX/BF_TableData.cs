@@ -59,7 +59,7 @@ namespace EVVONEX
 		public bool hasValue;
 		public int groupID;
 		public string name;
-		public int itmeType;
+		public int itemType;
 		public RandomItem[] RandomItem;
 	}
 
